@@ -95,7 +95,9 @@ namespace RalleZo
                 pages[page][1] = 0xFF;
                 while (true)
                 {
-                    progressBar1.Value = index;
+                    // Set on the window's own thread: under Mono, a page-by-page update from this
+                    // thread races the painting and breaks the upload of a long file.
+                    progressBar1.Invoke((MethodInvoker)delegate { progressBar1.Value = index; });
                     serialPort1.Write(pages[index], 0, 2);
                     // A page whose first two bytes are 0xFF, 0xFF is the end marker. Only those
                     // two bytes go out for it, and the loop stops.

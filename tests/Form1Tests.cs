@@ -1,10 +1,12 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
-using RalleZo;
+using RalleZo.Stubs;
 using Xunit;
 
 namespace RalleZo.Tests
@@ -12,8 +14,27 @@ namespace RalleZo.Tests
     public class Form1Tests
     {
         // Mono's OpenFileDialog can be created once per process only, so all tests share one Form1,
-        // and its page counter runs on across the files they choose, as in the program.
-        private static readonly Form1 form = new Form1();
+        // and its page counter runs on across the files they choose, as in the program. Its window
+        // lives on a thread that pumps messages, as the program's main thread does.
+        private static readonly Form1 form = StartForm();
+
+        private static Form1 StartForm()
+        {
+            Form1 started = null;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread ui = new Thread(() =>
+            {
+                started = new Form1();
+                IntPtr window = started.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ready.WaitOne();
+            return started;
+        }
 
         private static object Field(string name)
         {
@@ -76,6 +97,43 @@ namespace RalleZo.Tests
                 Assert.Equal((byte)expected.Sum(b => b), page[258]);
             }
             Assert.True(((Button)Field("buttonOpenFNet")).Enabled);
+        }
+
+        [Fact]
+        public void UpdateStartenUploadsThePagesToTheDisplay()
+        {
+            byte[] data = new byte[3 * 256 + 100];
+            new Random(3).NextBytes(data);
+            Choose(WriteBfn(0, data));
+
+            // A serial line: a pair of pseudo-terminals, the program's end and the display's.
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            string program = Path.Combine(dir, "program"), display = Path.Combine(dir, "display");
+            string image = Path.Combine(dir, "image");
+            ProcessStartInfo line = new ProcessStartInfo("socat",
+                "pty,raw,echo=0,link=" + program + " pty,raw,echo=0,link=" + display);
+            line.UseShellExecute = false;
+            using (Process socat = Process.Start(line))
+            {
+                for (int i = 0; i < 100 && !(File.Exists(program) && File.Exists(display)); i++) Thread.Sleep(50);
+                GetCom getcom = new GetCom();
+                getcom.comboBox1.Text = program;
+                typeof(Form1).GetField("getcom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, getcom);
+
+                // The button's handler waits in its MessageBox while the upload runs on.
+                Thread click = new Thread(() => Call("buttonOpenFNet_Click", form, EventArgs.Empty));
+                click.IsBackground = true;
+                click.Start();
+                Thread switchedOn = new Thread(() => Display.Main(new[] { display, image }));
+                switchedOn.IsBackground = true;
+                switchedOn.Start();
+                bool done = switchedOn.Join(20000);
+                socat.Kill();
+                Assert.True(done);
+            }
+
+            byte[] expected = data.Concat(new byte[4 * 256 - data.Length]).ToArray();
+            Assert.Equal(expected, File.ReadAllBytes(image).Take(expected.Length).ToArray());
         }
     } //class
 } //namespace
