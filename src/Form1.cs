@@ -8,7 +8,7 @@ namespace RalleZo
 {
     public partial class Form1 : Form
     {
-        private byte[][] pages = new byte[1024][];
+        private byte[][] pages = new byte[1025][];
         private StreamReader inputFile;
         private int page;
         private Thread updateFNThread;
@@ -21,7 +21,7 @@ namespace RalleZo
             InitializeComponent();
             openFileDialog1.Filter = "Butterfly FlarmNet Dateien (*.bfn)|*.bfn";
             openFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            for (int i = 0; i < 1024; i++) pages[i] = new byte[259];
+            for (int i = 0; i < 1025; i++) pages[i] = new byte[259];
         }
 
         private void Form1_Load(object sender, EventArgs e)
@@ -47,7 +47,12 @@ namespace RalleZo
         private void updateFlarmNet()
         {
             byte[] request = { (byte)'<' };
-            serialPort1.Open();
+            try { serialPort1.Open(); }
+            catch (Exception u)
+            {
+                MessageBox.Show("Error: " + u.Message, Text);
+                Environment.Exit(0);
+            }
             serialPort1.ReadTimeout = 2000;
             serialPort1.DiscardInBuffer();
             bool descriptor = false;
@@ -164,6 +169,9 @@ namespace RalleZo
                     byte data;
                     bool exit = false, descriptor = false;
                     int inArrayIndex = 0;
+                    // A new file replaces the pages of a file chosen before.
+                    page = 0;
+                    buttonOpenFNet.Enabled = false;
                     do
                     {
                         line = inputFile.ReadLine();
@@ -252,6 +260,8 @@ namespace RalleZo
             catch (Exception)
             {
                 MessageBox.Show("FEHLER: Kann Datei nicht öffnen!", Text);
+                try { inputFile.Close(); }
+                catch (Exception) { }
                 return;
             }
             buttonOpenFNet.Enabled = true;

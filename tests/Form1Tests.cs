@@ -13,9 +13,8 @@ namespace RalleZo.Tests
 {
     public class Form1Tests
     {
-        // Mono's OpenFileDialog can be created once per process only, so all tests share one Form1,
-        // and its page counter runs on across the files they choose, as in the program. Its window
-        // lives on a thread that pumps messages, as the program's main thread does.
+        // Mono's OpenFileDialog can be created once per process only, so all tests share one Form1.
+        // Its window lives on a thread that pumps messages, as the program's main thread does.
         private static readonly Form1 form = StartForm();
 
         private static Form1 StartForm()
@@ -68,28 +67,39 @@ namespace RalleZo.Tests
             return path;
         }
 
-        // Chooses the file as the dialog does, and returns the index of its first page.
-        private static int Choose(string path)
+        // Chooses the file as the dialog does.
+        private static void Choose(string path)
         {
-            int first = (int)Field("page");
             ((OpenFileDialog)Field("openFileDialog1")).FileName = path;
             Call("openFileDialog1_FileOk", form, new CancelEventArgs());
-            return first;
+        }
+
+        // Clicks "Update Starten" for the port. Its handler waits in its MessageBox while the upload runs on.
+        private static void StartUpdate(string port)
+        {
+            GetCom getcom = new GetCom();
+            getcom.comboBox1.Text = port;
+            typeof(Form1).GetField("getcom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, getcom);
+            Thread click = new Thread(() => Call("buttonOpenFNet_Click", form, EventArgs.Empty));
+            click.IsBackground = true;
+            click.Start();
         }
 
         [Fact]
         public void ChoosingAFileCutsItIntoPagesWithHeaderAndChecksum()
         {
             // 257 whole pages and a part: lineAddress wraps after 256 pages into the next extAddress.
+            // It replaces the pages of a file chosen before.
             byte[] data = new byte[257 * 256 + 10];
             new Random(7).NextBytes(data);
-            int first = Choose(WriteBfn(1, data));
+            Choose(WriteBfn(0, new byte[600]));
+            Choose(WriteBfn(1, data));
 
             byte[][] pages = (byte[][])Field("pages");
-            Assert.Equal(first + 258, (int)Field("page"));
+            Assert.Equal(258, (int)Field("page"));
             for (int k = 0; k < 258; k++)
             {
-                byte[] page = pages[first + k];
+                byte[] page = pages[k];
                 byte[] expected = data.Skip(k * 256).Take(256).Concat(new byte[256]).Take(256).ToArray();
                 Assert.Equal(1 + k / 256, page[0]);
                 Assert.Equal(k % 256, page[1]);
@@ -97,12 +107,23 @@ namespace RalleZo.Tests
                 Assert.Equal((byte)expected.Sum(b => b), page[258]);
             }
             Assert.True(((Button)Field("buttonOpenFNet")).Enabled);
+
+            // A file cut off before its end record leaves nothing to upload. Its handler waits in
+            // the error message.
+            string cut = WriteBfn(0, new byte[600]);
+            File.WriteAllLines(cut, File.ReadAllLines(cut).Take(20));
+            Thread choose = new Thread(() => Choose(cut));
+            choose.IsBackground = true;
+            choose.Start();
+            for (int i = 0; i < 100 && ((Button)Field("buttonOpenFNet")).Enabled; i++) Thread.Sleep(50);
+            Assert.False(((Button)Field("buttonOpenFNet")).Enabled);
         }
 
         [Fact]
         public void UpdateStartenUploadsThePagesToTheDisplay()
         {
-            byte[] data = new byte[3 * 256 + 100];
+            // A file that fills all 1024 pages.
+            byte[] data = new byte[1024 * 256];
             new Random(3).NextBytes(data);
             Choose(WriteBfn(0, data));
 
@@ -116,14 +137,7 @@ namespace RalleZo.Tests
             using (Process socat = Process.Start(line))
             {
                 for (int i = 0; i < 100 && !(File.Exists(program) && File.Exists(display)); i++) Thread.Sleep(50);
-                GetCom getcom = new GetCom();
-                getcom.comboBox1.Text = program;
-                typeof(Form1).GetField("getcom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, getcom);
-
-                // The button's handler waits in its MessageBox while the upload runs on.
-                Thread click = new Thread(() => Call("buttonOpenFNet_Click", form, EventArgs.Empty));
-                click.IsBackground = true;
-                click.Start();
+                StartUpdate(program);
                 Thread switchedOn = new Thread(() => Display.Main(new[] { display, image }));
                 switchedOn.IsBackground = true;
                 switchedOn.Start();
@@ -132,8 +146,17 @@ namespace RalleZo.Tests
                 Assert.True(done);
             }
 
-            byte[] expected = data.Concat(new byte[4 * 256 - data.Length]).ToArray();
-            Assert.Equal(expected, File.ReadAllBytes(image).Take(expected.Length).ToArray());
+            Assert.Equal(data, File.ReadAllBytes(image));
+        }
+
+        [Fact]
+        public void UpdateStartenOnAMissingPortShowsTheError()
+        {
+            Choose(WriteBfn(0, new byte[600]));
+            StartUpdate(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+            // The upload waits in its error message; before, the process ended.
+            Thread.Sleep(2000);
+            Assert.True(((Thread)Field("updateFNThread")).IsAlive);
         }
     } //class
 } //namespace
