@@ -21,7 +21,7 @@ namespace RalleZo
             InitializeComponent();
             openFileDialog1.Filter = "Butterfly FlarmNet Dateien (*.bfn)|*.bfn";
             openFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            for (int i = 0; i < 1025; i++) pages[i] = new byte[259];
+            for (int i = 0; i < pages.Length; i++) pages[i] = new byte[259];
         }
 
         private void Form1_Load(object sender, EventArgs e)
