@@ -55,7 +55,7 @@ namespace RalleZo
             }
             serialPort1.ReadTimeout = 2000;
             serialPort1.DiscardInBuffer();
-            bool descriptor = false;
+            bool acknowledged = false;
             do
             {
                 // Wait for '>' and answer '<'. Timeouts are swallowed here, so this keeps polling
@@ -80,13 +80,13 @@ namespace RalleZo
                     {
                         if (serialPort1.ReadByte() == '#')
                         {
-                            descriptor = true;
+                            acknowledged = true;
                             break;
                         }
                     }
                     catch (Exception) { break; }
                 }
-            } while (!descriptor);
+            } while (!acknowledged);
             progressBar1.Style = ProgressBarStyle.Continuous;
             // The progress bar counts pages: its maximum is the number of pages parsed.
             progressBar1.Maximum = page;
@@ -167,7 +167,7 @@ namespace RalleZo
                     }
                     byte extAddress = 0, lineAddress = 0x0, lineCheckSum = 0;
                     byte data;
-                    bool exit = false, descriptor = false;
+                    bool exit = false, endRecord = false;
                     int inArrayIndex = 0;
                     // A new file replaces the pages of a file chosen before.
                     page = 0;
@@ -177,7 +177,7 @@ namespace RalleZo
                         line = inputFile.ReadLine();
                         if (line.StartsWith(":00000001FF"))
                         {
-                            descriptor = true;
+                            endRecord = true;
                         }
                         else
                         {
@@ -232,7 +232,7 @@ namespace RalleZo
                             }
                         }
 
-                        if (descriptor)
+                        if (endRecord)
                         {
                             // The last page is padded with zeros. The padding leaves the checksum
                             // unchanged.
